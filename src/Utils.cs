@@ -1,0 +1,47 @@
+using System;
+
+
+namespace SuperSpellCheckerLibrary
+{
+    internal class Utils {
+        /// <summary>
+        /// Returns the index of the first character at or after initPos that is not in alphaRang,
+        /// or txt.Length if there is none. For "cat, dog" from 0 it returns 3.
+        /// </summary>
+        public static int getNextNonAlphaCharPos(string txt, int initPos)
+        {
+            int pos = 0;
+            string alphaRang = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzÑnáéíóúÁÉÍÓÚäëïöüàèìòù";
+            for (pos = initPos; pos < txt.Length; pos++)
+            {
+                char c = txt[pos];
+                if ( alphaRang.IndexOf(c) < 0 ) return pos;
+            }
+            return pos;
+        }
+
+        /// <summary>
+        /// Read a stream into a byte array
+        /// </summary>
+        /// <param name="stream">Input Steam</param>
+        /// <param name="buffer">A buffer where the contents are stored</param>
+        /// <returns>Number of bytes read</returns>
+        public static int ReadAllBytesFromStream(System.IO.Stream stream, byte[] buffer)
+        {
+            int readed = 0;
+            int totalReaded = 0;
+            while (true)
+            {
+                // Always asks for 100 bytes at the current offset, so the buffer needs at least
+                // 100 free bytes past the data read so far.
+                int bytesRead = stream.Read(buffer, readed, 100);
+
+                if (bytesRead == 0) break;
+                readed = readed + bytesRead;
+                totalReaded += bytesRead;
+            }
+            return totalReaded;
+        }
+      
+    }
+}
