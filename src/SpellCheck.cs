@@ -430,11 +430,11 @@ namespace SuperSpellCheckerLibrary
 				char oChar;
 				// Characters at or above min, and '-', extend the current word; a space stores it
 				// and starts afresh. Any other character stores it and trims oChar - d characters,
-				// so the next word reuses the prefix; e.g. for en_US (d = 48), '1' after "cats"
+				// so the next word reuses the prefix; e.g. for English (d = 48), '1' after "cats"
 				// stores cats and leaves cat.
 				char min = 'a';
 				int d = 65;
-				if (lang == SPELLCHECKER_AVAILABLE_LANG.en_US) 
+				if (lang == SPELLCHECKER_AVAILABLE_LANG.English) 
 				{
 					min = 'A'; 
 					d = 48; 
