@@ -141,6 +141,31 @@ namespace SuperSpellCheckerLibrary.Tests
         }
 
         [Fact]
+        public void SpellCheckTextControl()
+        {
+            var control = new Stubs.TextControl { Text = "I saw teh cat" };
+            SuperSpellChecker checker = OnForm(control);
+            Drive(() => checker.doSpellCheck(control), Replace("teh", "the"));
+            Assert.Equal("I saw the cat", control.Text.TrimEnd('\n'));
+        }
+
+        [Fact]
+        public void ActionKeysOnTheFocusedControl()
+        {
+            var box = new TextBox { Text = "a big dgo" };
+            SuperSpellChecker checker = OnForm(box);
+            checker.SpellCheckerActionKey = Keys.F7;
+            Form host = box.FindForm();
+            host.ActiveControl = box;
+            MethodInfo keyUp = typeof(Form).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance);
+            Drive(() => keyUp.Invoke(host, new object[] { new KeyEventArgs(Keys.F5) }));
+            Drive(() => keyUp.Invoke(host, new object[] { new KeyEventArgs(Keys.F7) }), Replace("dgo", "dog"));
+            Assert.Equal("a big dog", box.Text);
+            box.SelectionStart = 3;
+            Drive(() => keyUp.Invoke(host, new object[] { new KeyEventArgs(Keys.F4) }), Click("btCancel"));
+        }
+
+        [Fact]
         public void TextIsFineMessage()
         {
             var box = new TextBox { Text = "The cat's house." };
