@@ -138,6 +138,8 @@ namespace SuperSpellCheckerLibrary.Tests
             SuperSpellChecker checker = OnForm(grid);
             Drive(() => checker.doSpellCheck(grid, 0), Replace("teh", "the"), Click("btCancel"));
             Assert.Equal(new object[] { "the cat", "a dgo", "teh end" }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value));
+            // The cell shown busy while the dictionary loaded has its colour back.
+            Assert.Equal(System.Drawing.Color.Empty, grid[0, 1].Style.BackColor);
         }
 
         [Fact]
