@@ -78,7 +78,6 @@ namespace SuperSpellCheckerLibrary.Tests
                 Assert.InRange(list.Items.Count, 1, 13);
                 list.SelectedItem = proposal;
                 Assert.Equal(proposal, list.SelectedItem);
-                f.Controls.Find("btReplace", true)[0].Select();
                 Find<Button>(f, "btReplace").PerformClick();
             };
         }
@@ -94,12 +93,12 @@ namespace SuperSpellCheckerLibrary.Tests
             };
         }
 
-        internal static SuperSpellChecker OnForm(Control control, params string[] userWords)
+        internal static SuperSpellChecker OnForm(Control control)
         {
             var host = new Form();
             host.Controls.Add(control);
             host.Show();
-            SuperSpellChecker checker = SpellingTests.WithUserDictionary(userWords);
+            SuperSpellChecker checker = SpellingTests.WithUserDictionary();
             checker.Form = host;
             return checker;
         }
@@ -197,7 +196,7 @@ namespace SuperSpellCheckerLibrary.Tests
         public void AddWritesTheUserDictionary()
         {
             var box = new TextBox { Text = "zorblat cat" };
-            SuperSpellChecker checker = OnForm(box, "dogg");
+            SuperSpellChecker checker = OnForm(box);
             string file = Path.GetTempFileName();
             checker.setUserDictionaryFile(file);
             Drive(() => checker.doSpellCheck(box), Click("btAdd"), Click("btIgnore"));
