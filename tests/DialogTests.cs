@@ -32,10 +32,20 @@ namespace SuperSpellCheckerLibrary.Tests
                 Form window = Application.OpenForms.Cast<Form>().LastOrDefault(Waiting);
                 if (window == null && DateTime.Now < end) return;
                 timer.Stop();
-                Assert.True(window != null, "no window opened");
-                Assert.True(queue.Count > 0, "one window more than the steps: " + window.Text);
-                queue.Dequeue()(window);
-                timer.Start();
+                try
+                {
+                    Assert.True(window != null, "no window opened");
+                    Assert.True(queue.Count > 0, "one window more than the steps: " + window.Text);
+                    queue.Dequeue()(window);
+                }
+                catch (Exception ex)
+                {
+                    // A failed step cancels its window, so that the job returns and the test fails.
+                    failures.Add(ex);
+                    if (window is Suggestions) Click("btCancel")(window);
+                    else if (window != null) window.Close();
+                }
+                if (window != null) timer.Start();
             };
             timer.Start();
             try
