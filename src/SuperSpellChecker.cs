@@ -74,9 +74,10 @@ namespace SuperSpellCheckerLibrary
         {
             set
             {
-                // Null is ignored. Each non-null assignment adds one more KeyUp handler.
+                // Null is ignored. The KeyUp handler moves from the previous form to the new one.
                 if (value != null)
                 { 
+                    if (frm != null) frm.KeyUp -= new KeyEventHandler(frm_KeyUp);
                     frm = value;
                     frm.KeyUp += new KeyEventHandler(frm_KeyUp);
                     // KeyPreview lets the form receive keys before the focused control does.
@@ -106,6 +107,8 @@ namespace SuperSpellCheckerLibrary
 
         private void frm_KeyUp(object sender, KeyEventArgs e)
         {
+            // A form with no focused control has nothing to check.
+            if (frm.ActiveControl == null) return;
             Type t = frm.ActiveControl.GetType();
             // The non-short-circuit | evaluates every test. Math.Min keeps Substring valid for
             // type names shorter than 11 characters.
@@ -136,12 +139,12 @@ namespace SuperSpellCheckerLibrary
         /// <returns>if the word is correctly spelled</returns>
         public bool isWordSpellingCorrect(string word)
         {
-            // A word counts as correct only when it appears exactly, case-sensitively, among the
-            // proposals.
+            // A word counts as correct when it appears exactly among the proposals, or, as in the
+            // spell check, when it does with its first letter lowered (Cat for cat).
             string[] suggestions = m_SpellChecker.doGetProposalWordList(word, m_SpellChecker_Lang);
             foreach (string sugg in suggestions)
             {
-                if (word == sugg) return true;
+                if (word == sugg || word.Substring(0, 1).ToLower() + word.Substring(1) == sugg) return true;
             }
             return false;
         }

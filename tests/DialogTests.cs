@@ -174,6 +174,10 @@ namespace SuperSpellCheckerLibrary.Tests
             Assert.Equal("a big dog", box.Text);
             box.SelectionStart = 3;
             Drive(() => keyUp.Invoke(host, new object[] { new KeyEventArgs(Keys.F4) }), Click("btCancel"));
+            // On a form with no control focused, a key does nothing.
+            var empty = new Form();
+            checker.Form = empty;
+            keyUp.Invoke(empty, new object[] { new KeyEventArgs(Keys.F5) });
         }
 
         [Fact]

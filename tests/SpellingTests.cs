@@ -24,6 +24,7 @@ namespace SuperSpellCheckerLibrary.Tests
         {
             var checker = WithUserDictionary();
             Assert.True(checker.isWordSpellingCorrect("house"));
+            Assert.True(checker.isWordSpellingCorrect("Cat"));
             Assert.False(checker.isWordSpellingCorrect("hosue"));
             Assert.Contains("house", checker.getSpellCheckerSuggestions("hosue"));
         }
