@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 
@@ -260,9 +261,9 @@ namespace SuperSpellCheckerLibrary
 		internal bool setTextBeingChecked(Control c,int columnIndex, int rowIndex, string word, int percentageComplete, UserDictionary userDictionary)
 		{
 			// Loads the control's content into the preview, finds the next occurrence of word
-			// after the previous one and highlights it. Returns false for ignored words, so the
-			// caller shows no dialog.
-			int newIndex;
+			// after the previous one and highlights it. Returns false for ignored words and for a
+			// word that is no longer there (Replace All took it), so the caller shows no dialog.
+			int newIndex = -1;
 			this.columnIndex = columnIndex;
 			this.rowIndex = rowIndex;
 			this.userDictionary = userDictionary;
@@ -332,6 +333,8 @@ namespace SuperSpellCheckerLibrary
 			{
 				throw new Exception("Control type not supported.");
 			}
+			// Set before the ignore test, so the next search starts past this word.
+			this.word = word;
 			if (ignoreList.Contains(word))
 			{
 				return false;
@@ -339,7 +342,6 @@ namespace SuperSpellCheckerLibrary
 			//- - - - - - - - - - - - - - - -
 			cancelSpellChecking = false;
 			parentControl = c;
-			this.word = word;
 			// The localized template marks the word with $, e.g. "Replace $ with:" becomes Replace
 			// "teh" with:.
 			lblReplaceWith.Text = lblAuxReplaceWith.Text.Replace("$", '"' + word + '"');
@@ -351,7 +353,7 @@ namespace SuperSpellCheckerLibrary
 			rtbTextChecked.SelectionBackColor = Color.Yellow;
 			rtbTextChecked.ScrollToCaret();
 			rtbTextChecked.Select(0, 0);
-			return foundRTFIndex >= 0;
+			return newIndex >= 0;
 		}
 
 		internal void showWorking(Boolean state)
@@ -461,22 +463,28 @@ namespace SuperSpellCheckerLibrary
 		private void btReplaceAll_Click(object sender, EventArgs e)
 		{
 			// Replaces every occurrence in the control's current content, not only the highlighted
-			// one.
+			// one: whole words only, and none right after a backslash, as in an RTF control word.
 			String wordToReplace = this.txtGoodWord.Text;
+			Regex wholeWord = new Regex(@"(?<![\w\\])" + Regex.Escape(word) + @"(?!\w)");
 			if (parentControl.GetType().Name == "TextControl")
 			{
 				string newText = TextControlProxy.SaveRTF(parentControl);
-				newText = newText.Replace(word, wordToReplace);
+				newText = wholeWord.Replace(newText, m => wordToReplace);
 				TextControlProxy.LoadRTF(parentControl, newText);
 			}
 			else if (parentControl.GetType().Name == "DataGridView") 
 			{
 				DataGridView dataGrid = (DataGridView)parentControl;
-				string newText = dataGrid[columnIndex, rowIndex].Value.ToString().Replace(word, wordToReplace);
+				string newText = wholeWord.Replace(dataGrid[columnIndex, rowIndex].Value.ToString(), m => wordToReplace);
 				dataGrid[columnIndex, rowIndex].Value = newText;
 			}
+			else if (parentControl.GetType().Name.Substring(0, Math.Min(11, parentControl.GetType().Name.Length)) == "RichTextBox")
+			{
+				// Through the RTF, as in btReplace_Click, so the formatting stays.
+				((RichTextBox)parentControl).Rtf = wholeWord.Replace(((RichTextBox)parentControl).Rtf, m => wordToReplace);
+			}
 			else {
-				this.parentControl.Text = this.parentControl.Text.Replace(this.word, wordToReplace); 
+				this.parentControl.Text = wholeWord.Replace(this.parentControl.Text, m => wordToReplace); 
 			}
 			if (this.wordEdited)
 			{

@@ -79,7 +79,7 @@ namespace SuperSpellCheckerLibrary.Tests
             return f => Find<Button>(f, button).PerformClick();
         }
 
-        internal static Action<Form> Replace(string word, string proposal)
+        internal static Action<Form> Replace(string word, string proposal, string button = "btReplace")
         {
             return f =>
             {
@@ -88,7 +88,7 @@ namespace SuperSpellCheckerLibrary.Tests
                 Assert.InRange(list.Items.Count, 1, 13);
                 list.SelectedItem = proposal;
                 Assert.Equal(proposal, list.SelectedItem);
-                Find<Button>(f, "btReplace").PerformClick();
+                Find<Button>(f, button).PerformClick();
             };
         }
 
@@ -120,18 +120,22 @@ namespace SuperSpellCheckerLibrary.Tests
             SuperSpellChecker checker = OnForm(box);
             Drive(() => checker.doSpellCheck(box), Replace("teh", "the"));
             Assert.Equal("I saw the cat", box.Text);
+            // Replace All takes both words away, so no dialog opens for the second.
+            box.Text = "teh cat and teh dog";
+            Drive(() => checker.doSpellCheck(box), Replace("teh", "the", "btReplaceAll"));
+            Assert.Equal("the cat and the dog", box.Text);
         }
 
         [Fact]
         public void SpellCheckRichTextBoxKeepsFormatting()
         {
-            var box = new RichTextBox { Text = "I saw teh cat" };
+            var box = new RichTextBox { Text = "I saw teh cat and teh dog" };
             SuperSpellChecker checker = OnForm(box);
             box.Select(2, 3);
             box.SelectionFont = new System.Drawing.Font(box.Font, System.Drawing.FontStyle.Bold);
-            Drive(() => checker.doSpellCheck(box), Replace("teh", "the"));
+            Drive(() => checker.doSpellCheck(box), Replace("teh", "the"), Replace("teh", "the", "btReplaceAll"));
             // Mono's RTF reader ends the text with a new line.
-            Assert.Equal("I saw the cat", box.Text.TrimEnd('\n'));
+            Assert.Equal("I saw the cat and the dog", box.Text.TrimEnd('\n'));
             box.Select(2, 3);
             Assert.True(box.SelectionFont.Bold);
         }
@@ -204,6 +208,10 @@ namespace SuperSpellCheckerLibrary.Tests
             Drive(() => checker.doSpellCheck(box), Click("btIgnoreAll"));
             Drive(() => checker.doSpellCheck(box), Click("btCancel"));
             Assert.Equal("teh cat and teh dog", box.Text);
+            // An ignored word after a longer one: the search goes on from the ignored word's end.
+            box.Text = "teh mistaaake teh dgo is here";
+            Drive(() => checker.doSpellCheck(box), Click("btIgnoreAll"), Click("btIgnore"), Replace("dgo", "dog"));
+            Assert.Equal("teh mistaaake teh dog is here", box.Text);
         }
 
         [Fact]
