@@ -420,6 +420,8 @@ namespace SuperSpellCheckerLibrary
 				ms.Position = 0;
 				DeflateStream azipMs = new DeflateStream(ms, CompressionMode.Decompress);
 				int l = Utils.ReadAllBytesFromStream(azipMs, buffer);
+				azipMs.Dispose();
+				br.Dispose();
 				gDictionary = System.Text.Encoding.UTF8.GetString(buffer, 0, l);
 				ArrayList[] alldict = new ArrayList[150];
 				for (int i = 0; i < 150; i++)

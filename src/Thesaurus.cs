@@ -29,9 +29,12 @@ namespace SuperSpellCheckerLibrary
         private void getWordPos(string txt,int caretPos, out int wordPos, out int endPos)
         {
             // Steps back one character so a caret just after a word still picks that word. For
-            // "big cat" with the caret at 7, this gives wordPos 4 and endPos 6.
+            // "big cat" with the caret at 7, this gives wordPos 4 and endPos 6. The word starts
+            // after the last character up to there that is not a letter: a space, a line break, a
+            // tab or punctuation.
             if (caretPos > 0) caretPos--;
-            wordPos = txt.LastIndexOf(" ",caretPos)+1;
+            wordPos = Math.Min(caretPos + 1, txt.Length);
+            while (wordPos > 0 && Utils.getNextNonAlphaCharPos(txt, wordPos - 1) >= wordPos) wordPos--;
             // endPos is inclusive: it is the last letter before the next character that
             // getNextNonAlphaCharPos does not treat as a letter.
             endPos = Utils.getNextNonAlphaCharPos(txt, wordPos) - 1;
@@ -91,9 +94,11 @@ namespace SuperSpellCheckerLibrary
                         rtb = (RichTextBox)c;
                         rtb.SelectedText = s.Synonym;
                     }
+                    s.Dispose();
                     return true;
                 }
             }
+            s.Dispose();
             return false;
         }
 
@@ -139,8 +144,7 @@ namespace SuperSpellCheckerLibrary
             if (!myThes.Contains(lang))
             {
                 string thes_text;
-                // The decompressed text must fit in thes_buffer, with room for the 100-byte reads
-                // in ReadAllBytesFromStream.
+                // The decompressed text must fit in thes_buffer.
                 byte[] thes_buffer = new byte[99999999], thes_block = new byte[4096];
 
                 Assembly assembly = Assembly.GetExecutingAssembly();
@@ -160,6 +164,8 @@ namespace SuperSpellCheckerLibrary
                 DeflateStream decompressedStream = new DeflateStream(ms, CompressionMode.Decompress);
 
                 int readed = Utils.ReadAllBytesFromStream(decompressedStream, thes_buffer);
+                decompressedStream.Dispose();
+                reader.Dispose();
                 thes_text = Encoding.UTF8.GetString(thes_buffer, 0, readed);
                 List<string> l = new List<string>();
                 // Splits on '\n' only. Each line becomes one synonym group.

@@ -11,7 +11,7 @@ namespace SuperSpellCheckerLibrary
         public static int getNextNonAlphaCharPos(string txt, int initPos)
         {
             int pos = 0;
-            string alphaRang = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzÑnáéíóúÁÉÍÓÚäëïöüàèìòù";
+            string alphaRang = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzÑñáéíóúÁÉÍÓÚäëïöüàèìòù";
             for (pos = initPos; pos < txt.Length; pos++)
             {
                 char c = txt[pos];
@@ -32,9 +32,8 @@ namespace SuperSpellCheckerLibrary
             int totalReaded = 0;
             while (true)
             {
-                // Always asks for 100 bytes at the current offset, so the buffer needs at least
-                // 100 free bytes past the data read so far.
-                int bytesRead = stream.Read(buffer, readed, 100);
+                // Asks for up to 100 bytes at the current offset, no more than the buffer has left.
+                int bytesRead = stream.Read(buffer, readed, Math.Min(100, buffer.Length - readed));
 
                 if (bytesRead == 0) break;
                 readed = readed + bytesRead;

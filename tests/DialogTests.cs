@@ -240,6 +240,15 @@ namespace SuperSpellCheckerLibrary.Tests
                 typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
             });
             Assert.Equal("a large house", box.Text);
+            // The word at the caret after a line break, and with a ñ in it.
+            box.Text = "grande,\r\nniño";
+            box.SelectionStart = box.Text.Length;
+            checker.ThesaurusLanguage = THESAURUS_AVAILABLE_LANG.Spanish;
+            Drive(() => checker.doThesaurus(box), f =>
+            {
+                Assert.Equal("Synonyms of niño", f.Text);
+                Find<Button>(f, "btCancel").PerformClick();
+            });
         }
 
         [Fact]

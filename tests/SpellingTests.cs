@@ -74,6 +74,13 @@ namespace SuperSpellCheckerLibrary.Tests
         }
 
         [Fact]
+        public void ReadAllBytesFromStreamFillsAnExactBuffer()
+        {
+            var buffer = new byte[150];
+            Assert.Equal(150, Utils.ReadAllBytesFromStream(new MemoryStream(new byte[150]), buffer));
+        }
+
+        [Fact]
         public void LevenshteinDistance()
         {
             var lvs = new Levenshtein();
