@@ -19,8 +19,8 @@ namespace SuperSpellCheckerLibrary
         public String FileName
         {
             get { return m_userDictionaryFile; }
-            // Words already loaded are not reloaded; the next Add writes them to the new file.
-            set { m_userDictionaryFile = value; }
+            // The new file's words are loaded on next use.
+            set { m_userDictionaryFile = value; userDictionary = null; }
         }
 
         // The items in the user dictionary
@@ -73,8 +73,8 @@ namespace SuperSpellCheckerLibrary
                 // Mark blank entries
                 for (int i = 1; i <= userDictionary.Length; i++)
                 {
-                    // The marker becomes a real entry; a later Add writes it back to the file as a
-                    // word.
+                    // The marker stands in for the blank entry in memory; Add leaves it out of the
+                    // file.
                     if (userDictionary[i - 1].Length == 0) userDictionary[i - 1] = "-blank line here-";
                 }
             }
@@ -91,6 +91,7 @@ namespace SuperSpellCheckerLibrary
 
             var newWords = new List<string>();
             newWords.AddRange(userDictionary);
+            newWords.RemoveAll(w => w == "-blank line here-");
 
             // The match is case-sensitive; a word already present leaves the file untouched.
             if (!newWords.Contains(wordToAdd))

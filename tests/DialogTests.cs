@@ -219,10 +219,13 @@ namespace SuperSpellCheckerLibrary.Tests
         {
             var box = new TextBox { Text = "zorblat cat" };
             SuperSpellChecker checker = OnForm(box);
+            Assert.False(checker.isWordSpellingCorrect("zorblat"));
+            // A file set after the first one was read is read in its turn, and Add keeps its words.
             string file = Path.GetTempFileName();
+            File.WriteAllText(file, "quixlet");
             checker.setUserDictionaryFile(file);
             Drive(() => checker.doSpellCheck(box), Click("btAdd"), Click("btIgnore"));
-            Assert.Contains("zorblat", File.ReadAllText(file).Split(' '));
+            Assert.Equal(new[] { "quixlet", "zorblat" }, File.ReadAllText(file).Split(' '));
             Assert.True(checker.isWordSpellingCorrect("zorblat"));
         }
 
