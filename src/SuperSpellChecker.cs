@@ -142,9 +142,10 @@ namespace SuperSpellCheckerLibrary
             // A word counts as correct when it appears exactly among the proposals, or, as in the
             // spell check, when it does with its first letter lowered (Cat for cat).
             string[] suggestions = m_SpellChecker.doGetProposalWordList(word, m_SpellChecker_Lang);
+            string lowered = word.Substring(0, 1).ToLower() + word.Substring(1);
             foreach (string sugg in suggestions)
             {
-                if (word == sugg || word.Substring(0, 1).ToLower() + word.Substring(1) == sugg) return true;
+                if (word == sugg || lowered == sugg) return true;
             }
             return false;
         }
