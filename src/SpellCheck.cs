@@ -132,7 +132,7 @@ namespace SuperSpellCheckerLibrary
 			ArrayList[] myDictionary = loadDictionary(lang);
 			painter.PaintBusy(false);
 			String[] words = this.getWords(c, columnIndex, rowIndex);
-			String currentWord, upadtedWord;
+			String currentWord, updatedWord;
 			int wordLength, index;
 			Suggestions suggestions = new Suggestions();
 			suggestions.StartPosition = FormStartPosition.CenterScreen;
@@ -171,8 +171,8 @@ namespace SuperSpellCheckerLibrary
 					{
 						if (currentWord[0] >= 'A' & currentWord[0] <= 'Z')
 						{
-							upadtedWord = currentWord[0].ToString().ToLower() + currentWord.Substring(1);
-							index = myDictionary[wordLength].IndexOf(upadtedWord);
+							updatedWord = currentWord[0].ToString().ToLower() + currentWord.Substring(1);
+							index = myDictionary[wordLength].IndexOf(updatedWord);
 						}
 						if (index == -1)
 						{
@@ -418,9 +418,9 @@ namespace SuperSpellCheckerLibrary
 					rBytes = br.Read(decBuffer, 0, 4096);
 				}
 				ms.Position = 0;
-				DeflateStream azipMs = new DeflateStream(ms, CompressionMode.Decompress);
-				int l = Utils.ReadAllBytesFromStream(azipMs, buffer);
-				azipMs.Dispose();
+				DeflateStream decompressedStream = new DeflateStream(ms, CompressionMode.Decompress);
+				int l = Utils.ReadAllBytesFromStream(decompressedStream, buffer);
+				decompressedStream.Dispose();
 				br.Dispose();
 				gDictionary = System.Text.Encoding.UTF8.GetString(buffer, 0, l);
 				ArrayList[] alldict = new ArrayList[150];

@@ -367,10 +367,10 @@ namespace SuperSpellCheckerLibrary
 			Application.DoEvents();
 		}
 
-		internal void addSuggestedWords(String[] propossedWords)
+		internal void addSuggestedWords(String[] proposedWords)
 		{
 			this.lstSuggestions.Items.Clear();
-			foreach (String word in propossedWords)
+			foreach (String word in proposedWords)
 			{
 				this.lstSuggestions.Items.Add(word);
 				// Stops once the list holds 13 items, so at most 13 suggestions are shown.
@@ -401,7 +401,7 @@ namespace SuperSpellCheckerLibrary
 		#region Event Handlers
 		//
 		//------------------------------------------------
-		#region Buttonss
+		#region Buttons
 		private void btReplace_Click(object sender, EventArgs e)
 		{
 			// Splices prefix + replacement + rest at the stored index. Setting canContinue at the
@@ -454,7 +454,7 @@ namespace SuperSpellCheckerLibrary
 			// A word the user typed is learned into the user dictionary.
 			if (this.wordEdited)
 			{
-				m_addWordToUserDictionary(this.txtGoodWord.Text);
+				addWordToUserDictionary(this.txtGoodWord.Text);
 			}
 			this.canContinue = true;
 		}
@@ -488,7 +488,7 @@ namespace SuperSpellCheckerLibrary
 			}
 			if (this.wordEdited)
 			{
-				m_addWordToUserDictionary(this.txtGoodWord.Text);
+				addWordToUserDictionary(this.txtGoodWord.Text);
 			}
 			this.canContinue = true;
 		}
@@ -516,10 +516,10 @@ namespace SuperSpellCheckerLibrary
 
 		private void btAdd_Click(object sender, EventArgs e)
 		{
-			m_addWordToUserDictionary(this.word);
+			addWordToUserDictionary(this.word);
 		}
 
-		private void m_addWordToUserDictionary(String wordToAdd)
+		private void addWordToUserDictionary(String wordToAdd)
 		{
 			this.userDictionary.Add(wordToAdd);
 		}

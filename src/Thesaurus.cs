@@ -163,10 +163,10 @@ namespace SuperSpellCheckerLibrary
                 ms.Position = 0;
                 DeflateStream decompressedStream = new DeflateStream(ms, CompressionMode.Decompress);
 
-                int readed = Utils.ReadAllBytesFromStream(decompressedStream, thes_buffer);
+                int bytesRead = Utils.ReadAllBytesFromStream(decompressedStream, thes_buffer);
                 decompressedStream.Dispose();
                 reader.Dispose();
-                thes_text = Encoding.UTF8.GetString(thes_buffer, 0, readed);
+                thes_text = Encoding.UTF8.GetString(thes_buffer, 0, bytesRead);
                 List<string> l = new List<string>();
                 // Splits on '\n' only. Each line becomes one synonym group.
                 l.AddRange(thes_text.Split('\n'));
