@@ -5,17 +5,17 @@ namespace SuperSpellCheckerLibrary
 {
     internal class Utils {
         /// <summary>
-        /// Returns the index of the first character at or after initPos that is not in alphaRang,
+        /// Returns the index of the first character at or after initPos that is not in alphaRange,
         /// or txt.Length if there is none. For "cat, dog" from 0 it returns 3.
         /// </summary>
         public static int getNextNonAlphaCharPos(string txt, int initPos)
         {
             int pos = 0;
-            string alphaRang = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzÑñáéíóúÁÉÍÓÚäëïöüàèìòù";
+            string alphaRange = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzÑñáéíóúÁÉÍÓÚäëïöüàèìòù";
             for (pos = initPos; pos < txt.Length; pos++)
             {
                 char c = txt[pos];
-                if ( alphaRang.IndexOf(c) < 0 ) return pos;
+                if ( alphaRange.IndexOf(c) < 0 ) return pos;
             }
             return pos;
         }
@@ -23,23 +23,21 @@ namespace SuperSpellCheckerLibrary
         /// <summary>
         /// Read a stream into a byte array
         /// </summary>
-        /// <param name="stream">Input Steam</param>
+        /// <param name="stream">Input stream</param>
         /// <param name="buffer">A buffer where the contents are stored</param>
         /// <returns>Number of bytes read</returns>
         public static int ReadAllBytesFromStream(System.IO.Stream stream, byte[] buffer)
         {
-            int readed = 0;
-            int totalReaded = 0;
+            int totalRead = 0;
             while (true)
             {
                 // Asks for up to 100 bytes at the current offset, no more than the buffer has left.
-                int bytesRead = stream.Read(buffer, readed, Math.Min(100, buffer.Length - readed));
+                int bytesRead = stream.Read(buffer, totalRead, Math.Min(100, buffer.Length - totalRead));
 
                 if (bytesRead == 0) break;
-                readed = readed + bytesRead;
-                totalReaded += bytesRead;
+                totalRead += bytesRead;
             }
-            return totalReaded;
+            return totalRead;
         }
       
     }
