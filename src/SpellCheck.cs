@@ -411,11 +411,11 @@ namespace SuperSpellCheckerLibrary
 				Assembly asm = Assembly.GetExecutingAssembly();
 				BinaryReader br = new BinaryReader(asm.GetManifestResourceStream("SuperSpellCheckerLibrary.Dict." + lang + ".bin"));
 				MemoryStream ms = new MemoryStream();
-				int rBytes = br.Read(decBuffer, 0, 4096);
+				int rBytes = br.Read(decBuffer, 0, decBuffer.Length);
 				while (rBytes > 0)
 				{
 					ms.Write(decBuffer, 0, rBytes);
-					rBytes = br.Read(decBuffer, 0, 4096);
+					rBytes = br.Read(decBuffer, 0, decBuffer.Length);
 				}
 				ms.Position = 0;
 				DeflateStream decompressedStream = new DeflateStream(ms, CompressionMode.Decompress);
@@ -424,7 +424,7 @@ namespace SuperSpellCheckerLibrary
 				br.Dispose();
 				gDictionary = System.Text.Encoding.UTF8.GetString(buffer, 0, l);
 				ArrayList[] alldict = new ArrayList[150];
-				for (int i = 0; i < 150; i++)
+				for (int i = 0; i < alldict.Length; i++)
 				{
 					alldict[i] = new ArrayList();
 				}

@@ -154,11 +154,11 @@ namespace SuperSpellCheckerLibrary
                 BinaryReader reader = new BinaryReader(decfileStream);
 
                 MemoryStream ms = new MemoryStream();
-                int len = reader.Read(thes_block, 0, 4096);
+                int len = reader.Read(thes_block, 0, thes_block.Length);
                 while (len > 0)
                 {
                     ms.Write(thes_block, 0, len);
-                    len = reader.Read(thes_block, 0, 4096);
+                    len = reader.Read(thes_block, 0, thes_block.Length);
                 }
                 ms.Position = 0;
                 DeflateStream decompressedStream = new DeflateStream(ms, CompressionMode.Decompress);
