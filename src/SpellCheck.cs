@@ -280,66 +280,66 @@ namespace SuperSpellCheckerLibrary
 			string lowerWord = word.ToLower();
 			for (index = 1; index <= myDictionary[wordLength].Count; index++)
 			{
-				string currentWord2 = (string)myDictionary[wordLength][index - 1];
-				int distance2 = lvs.Levenshtein_distance(word, currentWord2);
-				if (distance2 < 3)
+				currentWord = (string)myDictionary[wordLength][index - 1];
+				distance = lvs.Levenshtein_distance(word, currentWord);
+				if (distance < 3)
 				{
 					// The same letters in a different case rank as an exact hit.
-					if (lowerWord == currentWord2.ToLower())
+					if (lowerWord == currentWord.ToLower())
 					{
-						distance2 = 0;
+						distance = 0;
 					}
-					else if (Soundex.ToSoundexCode(word) == Soundex.ToSoundexCode(currentWord2))
+					else if (Soundex.ToSoundexCode(word) == Soundex.ToSoundexCode(currentWord))
 					{
-						distance2--; 
+						distance--; 
 					}
 					if (toUpper)
 					{
-						currentWord2 = currentWord2.ToUpper();
+						currentWord = currentWord.ToUpper();
 					}
-					sugg.Add(new DictEntry(distance2, currentWord2));
+					sugg.Add(new DictEntry(distance, currentWord));
 				}
 			}
 			string shortWord = word.Substring(0, word.Length - 1);
-			for (int index2 = 1; index2 <= myDictionary[wordLength - 1].Count; index2++)
+			for (index = 1; index <= myDictionary[wordLength - 1].Count; index++)
 			{
-				string currentWord3 = (string)myDictionary[wordLength - 1][index2 - 1];
-				int distance3 = lvs.Levenshtein_distance(word, currentWord3);
-				if (distance3 < 3)
+				currentWord = (string)myDictionary[wordLength - 1][index - 1];
+				distance = lvs.Levenshtein_distance(word, currentWord);
+				if (distance < 3)
 				{
 					// The word minus its last letter, e.g. cats against cat: distance 1, minus 3,
 					// plus the +1 below, scores -1 and ranks ahead of everything else.
-					if (currentWord3 == shortWord)
+					if (currentWord == shortWord)
 					{
-						distance3 = distance3 - 3;
+						distance = distance - 3;
 					}
-					else if (Soundex.ToSoundexCode(word) == Soundex.ToSoundexCode(currentWord3))
+					else if (Soundex.ToSoundexCode(word) == Soundex.ToSoundexCode(currentWord))
 					{
-						distance3--; 
+						distance--; 
 					}
 					if (toUpper)
 					{
-						currentWord3 = currentWord3.ToUpper();
+						currentWord = currentWord.ToUpper();
 					}
 					// Candidates one letter shorter or longer carry a one-point penalty.
-					sugg.Add(new DictEntry(distance3 + 1, currentWord3));
+					sugg.Add(new DictEntry(distance + 1, currentWord));
 				}
 			}
-			for (int index3 = 1; index3 <= myDictionary[wordLength + 1].Count; index3++)
+			for (index = 1; index <= myDictionary[wordLength + 1].Count; index++)
 			{
-				string currentWord4 = (string)myDictionary[wordLength + 1][index3 - 1];
-				int distance4 = lvs.Levenshtein_distance(word, currentWord4);
-				if (distance4 < 3)
+				currentWord = (string)myDictionary[wordLength + 1][index - 1];
+				distance = lvs.Levenshtein_distance(word, currentWord);
+				if (distance < 3)
 				{
-					if (Soundex.ToSoundexCode(word) == Soundex.ToSoundexCode(currentWord4))
+					if (Soundex.ToSoundexCode(word) == Soundex.ToSoundexCode(currentWord))
 					{
-						distance4 = distance4 - 1;
+						distance = distance - 1;
 					}
 					if (toUpper)
 					{
-						currentWord4 = currentWord4.ToUpper();
+						currentWord = currentWord.ToUpper();
 					}
-					sugg.Add(new DictEntry(distance4+1, currentWord4));
+					sugg.Add(new DictEntry(distance+1, currentWord));
 				}
 			}
 			String s;
