@@ -32,7 +32,7 @@ namespace SuperSpellCheckerLibrary
 		//----------------------------
 		public SpellCheck()
 		{
-			this.myDict = new Hashtable { };
+			this.myDict = new Hashtable();
 			// The default user word list is in the Personal folder; setUserDictionaryFile can
 			// point elsewhere.
 			this.userDictionary = new UserDictionary( Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/userDictionary.txt"); 
@@ -116,7 +116,6 @@ namespace SuperSpellCheckerLibrary
 		{
 			// For each unknown word, waits until a dialog button sets canContinue. Returns false
 			// only when the user cancels.
-			Levenshtein lvs = new Levenshtein();
 			CustomPainter painter = null;
 			if ((c.GetType() == typeof(TextBox)) 
 				|| (c.GetType().Name.Substring(0, Math.Min(11, c.GetType().Name.Length)) == "RichTextBox") 

@@ -46,7 +46,7 @@ namespace SuperSpellCheckerLibrary
 		/// Filled by Ignore All. It lasts only as long as this dialog, which doSpellCheck creates
 		/// anew on each call.
 		/// </summary>
-		public ArrayList ignoreList = new ArrayList { };
+		public ArrayList ignoreList = new ArrayList();
 		private UserDictionary userDictionary;
 		public bool cancelSpellChecking;
 		public bool canContinue;
