@@ -8,6 +8,7 @@ namespace SuperSpellCheckerLibrary
     {
         string[] userDictionary; // The working user dictionary
         string m_userDictionaryFile = ""; // The property member storing the userdictionary
+        const string blankLineMarker = "-blank line here-"; // Stands in memory for a blank entry
 
         // Constructor
         public UserDictionary(String dictFile)
@@ -75,7 +76,7 @@ namespace SuperSpellCheckerLibrary
                 {
                     // The marker stands in for the blank entry in memory; Add leaves it out of the
                     // file.
-                    if (userDictionary[i - 1].Length == 0) userDictionary[i - 1] = "-blank line here-";
+                    if (userDictionary[i - 1].Length == 0) userDictionary[i - 1] = blankLineMarker;
                 }
             }
             catch
@@ -91,7 +92,7 @@ namespace SuperSpellCheckerLibrary
 
             var newWords = new List<string>();
             newWords.AddRange(userDictionary);
-            newWords.RemoveAll(w => w == "-blank line here-");
+            newWords.RemoveAll(w => w == blankLineMarker);
 
             // The match is case-sensitive; a word already present leaves the file untouched.
             if (!newWords.Contains(wordToAdd))
